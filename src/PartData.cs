@@ -179,6 +179,7 @@ public class PartData : MonoBehaviour
         parts.GetComponent<Parts>().updatePlayerMoney();
         updateData();
         parts.GetComponent<Parts>().updateButtons();
+        cars.updateCar();
 
     }
     private void updateData()

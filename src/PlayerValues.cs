@@ -774,7 +774,7 @@ public class PlayerValues
 		setValue(carName + "_ISBOUGHT", "1");
 	}
 
-	public void setCurrentCar(string carName)
+	public static void setCurrentCar(string carName)
 	{
 		setValue("CURRENTCAR", carName);
 	}
