@@ -95,7 +95,7 @@ static class Scenes
         cars.canBuy = Button("Buy", dealership, "Price", out cars.canBuyText, cars.buyCar);
         cars.cantBuy = Button("Locked", dealership, "Price", out cars.cantBuyText);
         cars.selectCar = Button("Select", dealership, "Label", out cars.selected, cars.selectCarFunc);
-        cars.testDrive = Button("TestDrive", dealership, "Label", out Text testDriveLabel);
+        cars.testDrive = Button("TestDrive", dealership, "Label", out Text testDriveLabel, cars.testDriveCar);
         testDriveLabel.text = "TEST DRIVE";
         cars.cash = Add<Text>("Cash", dealership);
 

@@ -142,6 +142,15 @@ public class Cars : MonoBehaviour
         selectCarFunc();
         updatePlayerMoney();
     }
+    /// <summary>
+    /// Flags a test drive of the shown car: the next track spawns it in place of the current car
+    /// (SpawnPoint reads TestDrive and TestCar).
+    /// </summary>
+    public void testDriveCar()
+    {
+        PlayerPrefs.SetInt("TestDrive", 43);
+        PlayerPrefs.SetString("TestCar", carNames[indexOfCar]);
+    }
     public void updateCar()
     {
         // Reloads tuning stages on the shown car after a part stage changes; the car prefab needs

@@ -71,6 +71,17 @@ public class JobTests : Play
     }
 
     [Fact]
+    public void AShownCarIsTestDrivenOnTheNextTrackOnly()
+    {
+        Launch();
+        Do("Dealership SetActive true", "Cars nextCarReplacer", "Cars nextCarReplacer", "TestDrive Click", "Tracks track1");
+        Assert.Equal("FRLD(Clone)", Ask("Camera playerCar"));
+        Assert.Equal("False", Ask("PlayerValues isCarBought FRLD"));
+        Do("SpawnPoint ToMenu", "Tracks track2");
+        Assert.Equal("AE86(Clone)", Ask("Camera playerCar"));
+    }
+
+    [Fact]
     public void PartsInstallOwnedStagesFreeAndSellThePreviewedOne()
     {
         Launch();
