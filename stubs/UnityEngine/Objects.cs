@@ -274,8 +274,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The frames, as the Unity player runs them. This stand-in's own: the example calls Boot once and
-    /// RunFrame for each frame.
+    /// The frames, as the Unity player runs them. This stand-in's own: the example calls Boot at each
+    /// launch and RunFrame for each frame.
     /// </summary>
     public static class PlayerLoop
     {
