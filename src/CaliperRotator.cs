@@ -44,13 +44,15 @@ public class CaliperRotator : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Each enable spawns one rim under every wheel. UpdateRims and UpdateRimsColor later address
-    /// that rim as the wheel's child 0.
+    /// Each enable replaces the rim under every wheel with one of the saved model and paint.
+    /// UpdateRims and UpdateRimsColor later address that rim as the wheel's child 0.
     /// </summary>
     private void OnEnable()
     {
         foreach (Transform wheel in wheels)
         {
+            if (wheel.childCount > 0)
+                Destroy(wheel.gameObject.transform.GetChild(0).gameObject);
             int rimsPicked = PlayerValues.elementInDataSet(thisCarName, "CURRENTRIMS");
             Material[] rimsMats = new Material[] { rimsMATE, rimsGLOSS, rimsMETALLIC, rimsCHROME };
             currMaterial = rimsMats[PlayerValues.elementInDataSet(thisCarName, "RIMSPAINTTYPE")];

@@ -160,6 +160,8 @@ public class JobTests : Play
         Assert.Equal("7", Ask("PlayerValues getValue AE86_CURRENTRIMS"));
         Assert.Equal("Rims " + selected, Shown("Rims"));
         Assert.Contains("Rim7(Clone)\n        Mesh rimsCHROME RGBA(0.200, 0.200, 0.200, 1.000)", Shown("FL"));
+        Do("AE86(Clone) SetActive false", "AE86(Clone) SetActive true");
+        Assert.Equal("FL\n      Rim7(Clone)\n        Mesh rimsCHROME RGBA(0.200, 0.200, 0.200, 1.000)", Shown("FL"));
         Do("Visuals previousRims");
         Assert.Equal("6", Ask("PlayerValues getValue AE86_CURRENTRIMS"));
     }
