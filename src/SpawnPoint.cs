@@ -9,20 +9,20 @@ public class SpawnPoint : MonoBehaviour
 
 	private void Start()
 	{
-		string text;
+		string carName;
 		// Test drive is active only when the flag equals 43; it is reset to 0 after spawning, so
 		// the next load uses CURRENTCAR again.
 		if (PlayerPrefs.GetInt("TestDrive") == 43)
 		{
-			text = PlayerPrefs.GetString("TestCar");
+			carName = PlayerPrefs.GetString("TestCar");
 		}
 		else
 		{
-			text = PlayerValues.getValue("CURRENTCAR");
+			carName = PlayerValues.getValue("CURRENTCAR");
 		}
 		// The car name must match a prefab under Resources/CARS, or Instantiate gets null.
-		GameObject gameObject2 = Object.Instantiate(Resources.Load("CARS/" + text), base.gameObject.transform.position, base.gameObject.transform.rotation) as GameObject;
-		camera.playerCar = gameObject2.transform;
+		GameObject car = Instantiate(Resources.Load("CARS/" + carName), transform.position, transform.rotation) as GameObject;
+		camera.playerCar = car.transform;
 		PlayerPrefs.SetInt("TestDrive", 0);
 	}
 

@@ -16,8 +16,8 @@ public class TuningSlider : MonoBehaviour
 
 	private void OnEnable()
 	{
-		thisSlider = base.gameObject.GetComponent<Slider>();
-		name = base.gameObject.name;
+		thisSlider = gameObject.GetComponent<Slider>();
+		name = gameObject.name;
 		// The GameObject name doubles as the data key, so slider objects must be named exactly
 		// like the stored elements, e.g. "FRONTCAMBER".
 		thisSlider.value = PlayerValues.elementInDataSet(carName(), name);
@@ -41,7 +41,7 @@ public class TuningSlider : MonoBehaviour
 		{
 			// The stored turbo level scales the psi label, e.g. level 2 gives 2*7.15/10 = 1.43,
 			// and a slider value of 100 then shows 14.3 psi.
-			maxTurboPSI = (float)PlayerValues.elementInDataSet(PlayerValues.getValue("CURRENTCAR"), "TURBO") * 7.15f / 10f;
+			maxTurboPSI = PlayerValues.elementInDataSet(PlayerValues.getValue("CURRENTCAR"), "TURBO") * 7.15f / 10f;
 			TurboText();
 			// This check runs after TurboText, so the label already reflects the unclamped value;
 			// a level of 0 becomes -1 only afterward.
@@ -65,7 +65,7 @@ public class TuningSlider : MonoBehaviour
 		Debug.Log(thisSlider.value);
 		// Rounds to an int because values are saved as integer strings and read back with
 		// Convert.ToInt32.
-		PlayerValues.replaceElementInDataSet(carName(), name, string.Empty + (int)Math.Round(thisSlider.value));
+		PlayerValues.replaceElementInDataSet(carName(), name, "" + (int)Math.Round(thisSlider.value));
 		cars.updateCar();
 	}
 
@@ -77,12 +77,12 @@ public class TuningSlider : MonoBehaviour
 	public void FrontCamber()
 	{
 		// Displayed camber is 10 minus the slider value, e.g. the default front 15 shows -5°.
-		label.text = "FRONT CAMBER: " + (0f - thisSlider.value + 10f) + "°";
+		label.text = "FRONT CAMBER: " + (10f - thisSlider.value) + "°";
 	}
 
 	public void RearCamber()
 	{
-		label.text = "REAR CAMBER: " + (0f - thisSlider.value + 10f) + "°";
+		label.text = "REAR CAMBER: " + (10f - thisSlider.value) + "°";
 	}
 
 	public void BrakePressureText()
@@ -92,11 +92,11 @@ public class TuningSlider : MonoBehaviour
 
 	public void TurboText()
 	{
-		// num holds tenths of a psi, so 143 prints as "14.3".
-		int num = (int)(maxTurboPSI * thisSlider.value);
+		// 143 tenths of a psi print as "14.3".
+		int tenthsOfPsi = (int)(maxTurboPSI * thisSlider.value);
 		if (maxTurboPSI > 0.5f)
 		{
-			label.text = "TURBO: " + num / 10 + "." + num % 10 + " psi";
+			label.text = "TURBO: " + tenthsOfPsi / 10 + "." + tenthsOfPsi % 10 + " psi";
 		}
 		else
 		{
@@ -114,13 +114,13 @@ public class TuningSlider : MonoBehaviour
 	{
 		// 17 is treated as zero height, matching the suspension default in addCarData; values
 		// above it get an explicit "+".
-		string text = ((!(thisSlider.value > 17f)) ? string.Empty : "+");
-		label.text = "FRONT HEIGHT: " + text + (thisSlider.value - 17f) + " cm";
+		string sign = thisSlider.value > 17f ? "+" : "";
+		label.text = "FRONT HEIGHT: " + sign + (thisSlider.value - 17f) + " cm";
 	}
 
 	public void RearSuspension()
 	{
-		string text = ((!(thisSlider.value > 17f)) ? string.Empty : "+");
-		label.text = "REAR HEIGHT: " + text + (thisSlider.value - 17f) + " cm";
+		string sign = thisSlider.value > 17f ? "+" : "";
+		label.text = "REAR HEIGHT: " + sign + (thisSlider.value - 17f) + " cm";
 	}
 }

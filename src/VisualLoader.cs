@@ -41,8 +41,8 @@ public class VisualLoader : MonoBehaviour
 	/// </summary>
 	public void UpdateVisuals()
 	{
-		Material[] array = new Material[4] { bodyMATE, bodyGLOSS, bodyMETALLIC, bodyCHROME };
-		currMaterial = array[PlayerValues.elementInDataSet(thisCarName, "PAINTTYPE")];
+		Material[] bodyMats = new Material[4] { bodyMATE, bodyGLOSS, bodyMETALLIC, bodyCHROME };
+		currMaterial = bodyMats[PlayerValues.elementInDataSet(thisCarName, "PAINTTYPE")];
 		currMaterial.color = colorConverter(PlayerValues.paintInDataSet(thisCarName, "BODYCOLOR"));
 		for (int i = 0; i < bodyParts.Length; i++)
 		{
@@ -55,8 +55,8 @@ public class VisualLoader : MonoBehaviour
 	/// </summary>
 	private Color colorConverter(string color)
 	{
-		string[] array = color.Split('.');
-		return new Color((float)Convert.ToInt32(array[0]) / 100f, (float)Convert.ToInt32(array[1]) / 100f, (float)Convert.ToInt32(array[2]) / 100f);
+		string[] parts = color.Split('.');
+		return new Color(Convert.ToInt32(parts[0]) / 100f, Convert.ToInt32(parts[1]) / 100f, Convert.ToInt32(parts[2]) / 100f);
 	}
 
 	private string carName()
