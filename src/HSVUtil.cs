@@ -19,16 +19,12 @@ public struct HsvColor
 		// Returns H scaled from degrees into 0..1, e.g. H = 180 gives 0.5.
 		get
 		{
-			var hf = 360f;
-			var hh = (float)H;
-			var ret = hh/hf;
-			return ret;
+			return (float)H / 360f;
 		}
 		set
 		{
 			// Stores degrees, e.g. 0.25 becomes H = 90.
-			var r = (double)value * (double)(360f);
-			H = r;
+			H = value * 360.0;
 		}
 	}
 	
@@ -66,10 +62,7 @@ public struct HsvColor
 
 	public override string ToString ()
 	{
-		var ts = H.ToString("f2") + "," + S.ToString("f2") + "," + V.ToString("f2");
-		var ret = "{" + ts + "}";
-		
-		return ret;
+		return "{" + H.ToString("f2") + "," + S.ToString("f2") + "," + V.ToString("f2") + "}";
 	}
 
 }
@@ -202,9 +195,7 @@ public static class HSVUtil{
 			}
 		}
 		
-		Color color = new Color( (float)r, (float)g, (float)b, (float)alpha );
-		
-		return color;
+		return new Color( (float)r, (float)g, (float)b, alpha );
 	}
 	
 }
