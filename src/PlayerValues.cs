@@ -376,18 +376,18 @@ public class PlayerValues
 	/// </summary>
 	public static string getValue(string key)
 	{
-		string text = string.Empty;
+		string encodedKey = string.Empty;
 		for (int i = 0; i < key.Length; i++)
 		{
-			text += codeMap[key[i]];
+			encodedKey += codeMap[key[i]];
 		}
-		string @string = PlayerPrefs.GetString(text);
-		string text2 = string.Empty;
-		for (int j = 0; j < @string.Length; j++)
+		string stored = PlayerPrefs.GetString(encodedKey);
+		string decoded = string.Empty;
+		for (int j = 0; j < stored.Length; j++)
 		{
-			text2 += decodeMap[@string[j]];
+			decoded += decodeMap[stored[j]];
 		}
-		return text2;
+		return decoded;
 	}
 
 	/// <summary>
@@ -395,17 +395,17 @@ public class PlayerValues
 	/// </summary>
 	public static void setValue(string key, string val)
 	{
-		string text = string.Empty;
+		string encodedKey = string.Empty;
 		for (int i = 0; i < key.Length; i++)
 		{
-			text += codeMap[key[i]];
+			encodedKey += codeMap[key[i]];
 		}
-		string text2 = string.Empty;
+		string encodedValue = string.Empty;
 		for (int j = 0; j < val.Length; j++)
 		{
-			text2 += codeMap[val[j]];
+			encodedValue += codeMap[val[j]];
 		}
-		PlayerPrefs.SetString(text, text2);
+		PlayerPrefs.SetString(encodedKey, encodedValue);
 	}
 
 	/// <summary>
@@ -440,12 +440,12 @@ public class PlayerValues
 	/// </summary>
 	public static void spendMoney(int howMuch)
 	{
-		setValue("PLAYERMONEY", string.Empty + (playerMoney() - howMuch));
+		setValue("PLAYERMONEY", "" + (playerMoney() - howMuch));
 	}
 
 	public static void earnMoney(int howMuch)
 	{
-		setValue("PLAYERMONEY", string.Empty + (playerMoney() + howMuch));
+		setValue("PLAYERMONEY", "" + (playerMoney() + howMuch));
 	}
 
 	public static bool isCarBought(string carName)
@@ -461,10 +461,10 @@ public class PlayerValues
 	public static void addCarData(string carName)
 	{
 		string key = string.Empty;
-		string text = carName + "_ISBOUGHT";
-		for (int i = 0; i < text.Length; i++)
+		string isBoughtKey = carName + "_ISBOUGHT";
+		for (int i = 0; i < isBoughtKey.Length; i++)
 		{
-			key += codeMap[text[i]];
+			key += codeMap[isBoughtKey[i]];
 		}
 		if (!PlayerPrefs.HasKey(key))
 		{
@@ -505,195 +505,195 @@ public class PlayerValues
 	/// </summary>
 	public static void visualUpdate()
 	{
-		string text = string.Empty;
+		string carName = string.Empty;
 		if (getValue("AE86_ISBOUGHT") == "0")
 		{
-			text = "AE86";
-			setValue(text + "_PAINTTYPE", "1");
-			setValue(text + "_RIMSPAINTTYPE", "1");
-			setValue(text + "_BODYCOLOR", "100.100.100");
-			setValue(text + "_RIMSCOLOR", "1.1.1");
-			setValue(text + "_CURRENTRIMS", "6");
+			carName = "AE86";
+			setValue(carName + "_PAINTTYPE", "1");
+			setValue(carName + "_RIMSPAINTTYPE", "1");
+			setValue(carName + "_BODYCOLOR", "100.100.100");
+			setValue(carName + "_RIMSCOLOR", "1.1.1");
+			setValue(carName + "_CURRENTRIMS", "6");
 		}
 		if (getValue("240SX_ISBOUGHT") == "0")
 		{
-			text = "240SX";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "0.12.13");
-			setValue(text + "_RIMSCOLOR", "90.90.90");
-			setValue(text + "_CURRENTRIMS", "1");
+			carName = "240SX";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "0.12.13");
+			setValue(carName + "_RIMSCOLOR", "90.90.90");
+			setValue(carName + "_CURRENTRIMS", "1");
 		}
 		if (getValue("FRLD_ISBOUGHT") == "0")
 		{
-			text = "FRLD";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "1");
-			setValue(text + "_BODYCOLOR", "88.10.10");
-			setValue(text + "_RIMSCOLOR", "1.1.1");
-			setValue(text + "_CURRENTRIMS", "6");
+			carName = "FRLD";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "1");
+			setValue(carName + "_BODYCOLOR", "88.10.10");
+			setValue(carName + "_RIMSCOLOR", "1.1.1");
+			setValue(carName + "_CURRENTRIMS", "6");
 		}
 		if (getValue("FRLD_ISBOUGHT") == "0")
 		{
-			text = "FRLD";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "1");
-			setValue(text + "_BODYCOLOR", "88.10.10");
-			setValue(text + "_RIMSCOLOR", "1.1.1");
-			setValue(text + "_CURRENTRIMS", "6");
+			carName = "FRLD";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "1");
+			setValue(carName + "_BODYCOLOR", "88.10.10");
+			setValue(carName + "_RIMSCOLOR", "1.1.1");
+			setValue(carName + "_CURRENTRIMS", "6");
 		}
 		if (getValue("E36_ISBOUGHT") == "0")
 		{
-			text = "E36";
-			setValue(text + "_PAINTTYPE", "1");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "1.1.1");
-			setValue(text + "_RIMSCOLOR", "95.95.95");
-			setValue(text + "_CURRENTRIMS", "15");
+			carName = "E36";
+			setValue(carName + "_PAINTTYPE", "1");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "1.1.1");
+			setValue(carName + "_RIMSCOLOR", "95.95.95");
+			setValue(carName + "_CURRENTRIMS", "15");
 		}
 		if (getValue("EVO_ISBOUGHT") == "0")
 		{
-			text = "EVO";
-			setValue(text + "_PAINTTYPE", "3");
-			setValue(text + "_RIMSPAINTTYPE", "1");
-			setValue(text + "_BODYCOLOR", "49.49.49");
-			setValue(text + "_RIMSCOLOR", "5.5.5");
-			setValue(text + "_CURRENTRIMS", "2");
+			carName = "EVO";
+			setValue(carName + "_PAINTTYPE", "3");
+			setValue(carName + "_RIMSPAINTTYPE", "1");
+			setValue(carName + "_BODYCOLOR", "49.49.49");
+			setValue(carName + "_RIMSCOLOR", "5.5.5");
+			setValue(carName + "_CURRENTRIMS", "2");
 		}
 		if (getValue("WRX_ISBOUGHT") == "0")
 		{
-			text = "WRX";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "2");
-			setValue(text + "_BODYCOLOR", "2.41.73");
-			setValue(text + "_RIMSCOLOR", "100.100.100");
-			setValue(text + "_CURRENTRIMS", "15");
+			carName = "WRX";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "2");
+			setValue(carName + "_BODYCOLOR", "2.41.73");
+			setValue(carName + "_RIMSCOLOR", "100.100.100");
+			setValue(carName + "_CURRENTRIMS", "15");
 		}
 		if (getValue("S15_ISBOUGHT") == "0")
 		{
-			text = "S15";
-			setValue(text + "_PAINTTYPE", "1");
-			setValue(text + "_RIMSPAINTTYPE", "2");
-			setValue(text + "_BODYCOLOR", "97.87.0");
-			setValue(text + "_RIMSCOLOR", "18.18.18");
-			setValue(text + "_CURRENTRIMS", "9");
+			carName = "S15";
+			setValue(carName + "_PAINTTYPE", "1");
+			setValue(carName + "_RIMSPAINTTYPE", "2");
+			setValue(carName + "_BODYCOLOR", "97.87.0");
+			setValue(carName + "_RIMSCOLOR", "18.18.18");
+			setValue(carName + "_CURRENTRIMS", "9");
 		}
 		if (getValue("RX7_ISBOUGHT") == "0")
 		{
-			text = "RX7";
-			setValue(text + "_PAINTTYPE", "3");
-			setValue(text + "_RIMSPAINTTYPE", "2");
-			setValue(text + "_BODYCOLOR", "90.90.90");
-			setValue(text + "_RIMSCOLOR", "18.18.18");
-			setValue(text + "_CURRENTRIMS", "1");
+			carName = "RX7";
+			setValue(carName + "_PAINTTYPE", "3");
+			setValue(carName + "_RIMSPAINTTYPE", "2");
+			setValue(carName + "_BODYCOLOR", "90.90.90");
+			setValue(carName + "_RIMSCOLOR", "18.18.18");
+			setValue(carName + "_CURRENTRIMS", "1");
 		}
 		if (getValue("GT86_ISBOUGHT") == "0")
 		{
-			text = "GT86";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "0.46.93");
-			setValue(text + "_RIMSCOLOR", "26.26.26");
-			setValue(text + "_CURRENTRIMS", "4");
+			carName = "GT86";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "0.46.93");
+			setValue(carName + "_RIMSCOLOR", "26.26.26");
+			setValue(carName + "_CURRENTRIMS", "4");
 		}
 		if (getValue("SPR_ISBOUGHT") == "0")
 		{
-			text = "SPR";
-			setValue(text + "_PAINTTYPE", "1");
-			setValue(text + "_RIMSPAINTTYPE", "2");
-			setValue(text + "_BODYCOLOR", "100.48.0");
-			setValue(text + "_RIMSCOLOR", "90.90.90");
-			setValue(text + "_CURRENTRIMS", "2");
+			carName = "SPR";
+			setValue(carName + "_PAINTTYPE", "1");
+			setValue(carName + "_RIMSPAINTTYPE", "2");
+			setValue(carName + "_BODYCOLOR", "100.48.0");
+			setValue(carName + "_RIMSCOLOR", "90.90.90");
+			setValue(carName + "_CURRENTRIMS", "2");
 		}
 		if (getValue("M1_ISBOUGHT") == "0")
 		{
-			text = "M1";
-			setValue(text + "_PAINTTYPE", "3");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "95.0.19");
-			setValue(text + "_RIMSCOLOR", "100.100.100");
-			setValue(text + "_CURRENTRIMS", "1");
+			carName = "M1";
+			setValue(carName + "_PAINTTYPE", "3");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "95.0.19");
+			setValue(carName + "_RIMSCOLOR", "100.100.100");
+			setValue(carName + "_CURRENTRIMS", "1");
 		}
 		if (getValue("G35_ISBOUGHT") == "0")
 		{
-			text = "G35";
-			setValue(text + "_PAINTTYPE", "3");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "28.28.28");
-			setValue(text + "_RIMSCOLOR", "100.100.100");
-			setValue(text + "_CURRENTRIMS", "14");
+			carName = "G35";
+			setValue(carName + "_PAINTTYPE", "3");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "28.28.28");
+			setValue(carName + "_RIMSCOLOR", "100.100.100");
+			setValue(carName + "_CURRENTRIMS", "14");
 		}
 		if (getValue("CLA45_ISBOUGHT") == "0")
 		{
-			text = "CLA45";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "0.0.0");
-			setValue(text + "_RIMSCOLOR", "97.97.97");
-			setValue(text + "_CURRENTRIMS", "5");
+			carName = "CLA45";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "0.0.0");
+			setValue(carName + "_RIMSCOLOR", "97.97.97");
+			setValue(carName + "_CURRENTRIMS", "5");
 		}
 		if (getValue("FRS_ISBOUGHT") == "0")
 		{
-			text = "FRS";
-			setValue(text + "_PAINTTYPE", "1");
-			setValue(text + "_RIMSPAINTTYPE", "1");
-			setValue(text + "_BODYCOLOR", "18.18.18");
-			setValue(text + "_RIMSCOLOR", "52.100.0");
-			setValue(text + "_CURRENTRIMS", "8");
+			carName = "FRS";
+			setValue(carName + "_PAINTTYPE", "1");
+			setValue(carName + "_RIMSPAINTTYPE", "1");
+			setValue(carName + "_BODYCOLOR", "18.18.18");
+			setValue(carName + "_RIMSCOLOR", "52.100.0");
+			setValue(carName + "_CURRENTRIMS", "8");
 		}
 		if (getValue("Z370_ISBOUGHT") == "0")
 		{
-			text = "Z370";
-			setValue(text + "_PAINTTYPE", "0");
-			setValue(text + "_RIMSPAINTTYPE", "1");
-			setValue(text + "_BODYCOLOR", "88.88.88");
-			setValue(text + "_RIMSCOLOR", "9.9.9");
-			setValue(text + "_CURRENTRIMS", "15");
+			carName = "Z370";
+			setValue(carName + "_PAINTTYPE", "0");
+			setValue(carName + "_RIMSPAINTTYPE", "1");
+			setValue(carName + "_BODYCOLOR", "88.88.88");
+			setValue(carName + "_RIMSCOLOR", "9.9.9");
+			setValue(carName + "_CURRENTRIMS", "15");
 		}
 		if (getValue("R34_ISBOUGHT") == "0")
 		{
-			text = "R34";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "2");
-			setValue(text + "_BODYCOLOR", "3.42.76");
-			setValue(text + "_RIMSCOLOR", "93.93.93");
-			setValue(text + "_CURRENTRIMS", "2");
+			carName = "R34";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "2");
+			setValue(carName + "_BODYCOLOR", "3.42.76");
+			setValue(carName + "_RIMSCOLOR", "93.93.93");
+			setValue(carName + "_CURRENTRIMS", "2");
 		}
 		if (getValue("GS_ISBOUGHT") == "0")
 		{
-			text = "GS";
-			setValue(text + "_PAINTTYPE", "2");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "5.5.5");
-			setValue(text + "_RIMSCOLOR", "97.97.97");
-			setValue(text + "_CURRENTRIMS", "5");
+			carName = "GS";
+			setValue(carName + "_PAINTTYPE", "2");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "5.5.5");
+			setValue(carName + "_RIMSCOLOR", "97.97.97");
+			setValue(carName + "_CURRENTRIMS", "5");
 		}
 		if (getValue("SXT_ISBOUGHT") == "0")
 		{
-			text = "SXT";
-			setValue(text + "_PAINTTYPE", "3");
-			setValue(text + "_RIMSPAINTTYPE", "2");
-			setValue(text + "_BODYCOLOR", "31.31.31");
-			setValue(text + "_RIMSCOLOR", "9.9.9");
-			setValue(text + "_CURRENTRIMS", "15");
+			carName = "SXT";
+			setValue(carName + "_PAINTTYPE", "3");
+			setValue(carName + "_RIMSPAINTTYPE", "2");
+			setValue(carName + "_BODYCOLOR", "31.31.31");
+			setValue(carName + "_RIMSCOLOR", "9.9.9");
+			setValue(carName + "_CURRENTRIMS", "15");
 		}
 		if (getValue("R35_ISBOUGHT") == "0")
 		{
-			text = "R35";
-			setValue(text + "_PAINTTYPE", "3");
-			setValue(text + "_RIMSPAINTTYPE", "3");
-			setValue(text + "_BODYCOLOR", "78.78.78");
-			setValue(text + "_RIMSCOLOR", "15.15.15");
-			setValue(text + "_CURRENTRIMS", "2");
+			carName = "R35";
+			setValue(carName + "_PAINTTYPE", "3");
+			setValue(carName + "_RIMSPAINTTYPE", "3");
+			setValue(carName + "_BODYCOLOR", "78.78.78");
+			setValue(carName + "_RIMSCOLOR", "15.15.15");
+			setValue(carName + "_CURRENTRIMS", "2");
 		}
 		if (getValue("RWB_ISBOUGHT") == "0")
 		{
-			text = "RWB";
-			setValue(text + "_PAINTTYPE", "1");
-			setValue(text + "_RIMSPAINTTYPE", "2");
-			setValue(text + "_BODYCOLOR", "0.51.92");
-			setValue(text + "_RIMSCOLOR", "14.14.14");
-			setValue(text + "_CURRENTRIMS", "10");
+			carName = "RWB";
+			setValue(carName + "_PAINTTYPE", "1");
+			setValue(carName + "_RIMSPAINTTYPE", "2");
+			setValue(carName + "_BODYCOLOR", "0.51.92");
+			setValue(carName + "_RIMSCOLOR", "14.14.14");
+			setValue(carName + "_CURRENTRIMS", "10");
 		}
 	}
 
