@@ -36,7 +36,7 @@ public class General : MonoBehaviour
             PlayerPrefs.SetString("havefile", "true");
             CreateSaveFile();
             PlayerValues.setValue("PLAYERMONEY", "25000");
-            PlayerValues.addTurbo(); ;
+            PlayerValues.addTurbo();
             PlayerValues.visualUpdate();
 
             // CURRENTCAR must exist before cars.carPlacer runs at the end of Start, which loads
@@ -73,7 +73,7 @@ public class General : MonoBehaviour
             PlayerPrefs.SetString("Version", version);
             // rewrites the save file
             CreateSaveFile();
-            PlayerValues.addTurbo(); ;
+            PlayerValues.addTurbo();
             PlayerValues.visualUpdate();
 
         }
@@ -86,7 +86,7 @@ public class General : MonoBehaviour
             CreateSaveFile();
             // Any version mismatch, older or newer, rebuilds the save data for every car in
             // cars.carNames.
-            PlayerValues.addTurbo(); ;
+            PlayerValues.addTurbo();
             PlayerValues.visualUpdate();
 
         }

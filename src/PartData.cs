@@ -154,14 +154,13 @@ public class PartData : MonoBehaviour
 
     private void changeTextInButton(GameObject button, string text)
     {
-        Transform child = button.transform;
         // Only direct children are searched, and only the first one named "Price" is changed.
-        foreach (Transform child2 in child)
+        foreach (Transform child in button.transform)
         {
             //WARNING: cheking the name of the child
-            if (child2.name == "Price")
+            if (child.name == "Price")
             {
-                child2.GetComponent<Text>().text = text;
+                child.GetComponent<Text>().text = text;
                 break;
             }
         }
@@ -190,7 +189,6 @@ public class PartData : MonoBehaviour
     }
     private string carName()
     {
-        string carName = PlayerValues.getValue("CURRENTCAR");
-        return carName;
+        return PlayerValues.getValue("CURRENTCAR");
     }
 }
