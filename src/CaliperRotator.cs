@@ -57,7 +57,7 @@ public class CaliperRotator : MonoBehaviour {
             Material[] rimsMats = new Material[] { rimsMATE, rimsGLOSS, rimsMETALLIC, rimsCHROME };
             currMaterial = rimsMats[PlayerValues.elementInDataSet(thisCarName, "RIMSPAINTTYPE")];
             // CURRENTRIMS indexes rimPrefabs directly, so it must stay below that array's length.
-            Transform createdRims = Instantiate(rimPrefabs[rimsPicked], transform.position, Quaternion.Euler(0, 0, 0));
+            Transform createdRims = Instantiate(rimPrefabs[rimsPicked], transform.position, Quaternion.identity);
             createdRims.transform.SetParent(wheel, false);
             // The prefab's first child must carry the Renderer. The colour is then set on the
             // shared rim material asset, not on a per-wheel copy.
@@ -65,9 +65,9 @@ public class CaliperRotator : MonoBehaviour {
             currMaterial.color = colorConverter(PlayerValues.paintInDataSet(thisCarName, "RIMSCOLOR"));
             // SetParent with false keeps the world-space values as local ones, so the rim is
             // snapped explicitly onto the wheel pivot here.
-            createdRims.transform.localRotation = Quaternion.Euler(0, 0, 0);
-            createdRims.transform.localPosition = new Vector3(0, 0, 0);
-            createdRims.transform.localScale = new Vector3(1, 1, 1);
+            createdRims.transform.localRotation = Quaternion.identity;
+            createdRims.transform.localPosition = Vector3.zero;
+            createdRims.transform.localScale = Vector3.one;
         }
     }
 
@@ -99,13 +99,13 @@ public class CaliperRotator : MonoBehaviour {
             int rimsPicked = PlayerValues.elementInDataSet(thisCarName, "CURRENTRIMS");
             Material[] rimsMats = new Material[] { rimsMATE, rimsGLOSS, rimsMETALLIC, rimsCHROME };
             currMaterial = rimsMats[PlayerValues.elementInDataSet(thisCarName, "RIMSPAINTTYPE")];
-            Transform createdRims = Instantiate(rimPrefabs[rimsPicked], transform.position, Quaternion.Euler(0, 0, 0));
+            Transform createdRims = Instantiate(rimPrefabs[rimsPicked], transform.position, Quaternion.identity);
             createdRims.transform.SetParent(wheel, false);
             createdRims.gameObject.transform.GetChild(0).GetComponent<Renderer>().material = currMaterial;
             currMaterial.color = colorConverter(PlayerValues.paintInDataSet(thisCarName, "RIMSCOLOR"));
-            createdRims.transform.localRotation = Quaternion.Euler(0, 0, 0);
-            createdRims.transform.localPosition = new Vector3(0, 0, 0);
-            createdRims.transform.localScale = new Vector3(1, 1, 1);
+            createdRims.transform.localRotation = Quaternion.identity;
+            createdRims.transform.localPosition = Vector3.zero;
+            createdRims.transform.localScale = Vector3.one;
         }
         
     }
@@ -126,11 +126,11 @@ public class CaliperRotator : MonoBehaviour {
         {
             GameObject frame = new GameObject(f.name + "_caliper");
             frame.transform.SetParent(frames.transform, false);
-            frame.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+            frame.transform.localRotation = Quaternion.identity;
             frame.transform.localPosition = f.localPosition;
             frame.transform.localScale = f.transform.localScale;
 
-            Transform caliper = Instantiate(brakePrefab, transform.position, Quaternion.Euler(0, 0, 0));
+            Transform caliper = Instantiate(brakePrefab, transform.position, Quaternion.identity);
             caliper.SetParent(frame.transform, false);
 
             caliper.localPosition = Vector3.zero;
